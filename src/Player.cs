@@ -37,11 +37,11 @@ namespace LinePuzzle
 			}
 			else if (coll.gameObject.tag == "Enemy")
 			{
-				gameObject.SetActive(false);
+				Die();
 			}
 			else if (coll.gameObject.tag == "Finish")
 			{
-				gameObject.SetActive(false);
+				GameSuccess(coll.gameObject.transform.position);
 			}
 		}
 
@@ -85,6 +85,7 @@ namespace LinePuzzle
 
 		public void GameSuccess(Vector3 pos)
 		{
+			isSuccess = true;
 			Camera.main.GetComponent<MainCamera>().SetGameSuccessOn();
 			gameObject.GetComponent<Rigidbody2D>().gravityScale = 0.0f;
 			gameObject.GetComponent<Rigidbody2D>().velocity = Vector3.zero;
