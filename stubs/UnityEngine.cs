@@ -400,7 +400,7 @@ namespace UnityEngine
 		public float progress => isDone ? 1 : 0;
 	}
 
-	// Unity's frame loop, which the example and the tests drive.
+	// Unity's frame loop, which the example and the tests drive: Start, physics, Update, coroutines, tweens.
 	public static class Engine
 	{
 		internal static List<GameObject> objects = new List<GameObject>();
@@ -424,6 +424,11 @@ namespace UnityEngine
 				behaviour.started = true;
 				Call(behaviour, "Start", null);
 			}
+			foreach (Rigidbody2D body in Active<Rigidbody2D>())
+			{
+				body.velocity.y -= 9.81f * body.gravityScale * deltaTime;
+				body.transform.position += (Vector3)body.velocity * deltaTime;
+			}
 			foreach (MonoBehaviour behaviour in behaviours)
 			{
 				if (objects.Contains(behaviour.gameObject))
@@ -443,11 +448,6 @@ namespace UnityEngine
 				}
 			}
 			LeanTween.Advance(deltaTime);
-			foreach (Rigidbody2D body in Active<Rigidbody2D>())
-			{
-				body.velocity.y -= 9.81f * body.gravityScale * deltaTime;
-				body.transform.position += (Vector3)body.velocity * deltaTime;
-			}
 			Input.wasHeld = Input.mouseHeld;
 		}
 
