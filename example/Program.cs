@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using LinePuzzle;
 using LinePuzzle.Common;
+using static Scenes;
 
 // Plays Unity's part for one session: loads the scenes, runs frames of game time, clicks, moves the
 // mouse and reports collisions. Every value printed is read from the game's objects.
@@ -12,13 +13,10 @@ SceneManager.LoadScene("Splash");
 Run(1);
 Console.WriteLine($"Splash: bar {Find<UISlider>("Bar").value}, Main loaded {GameObject.Find("Panel") != null}");
 Run(2.5f);
-Console.WriteLine($"After 3.5 s: Main loaded {GameObject.Find("Panel") != null}");
 Carousel();
 Find<UIPanel>("Panel").clipOffset = new Vector2(400, 0);
 Run(0.1f);
-Console.WriteLine("Scrolled one card on:");
 Carousel();
-
 GameObject.Find("StageList").SetActive(true);
 StageListShown();
 Setting setting = Find<Setting>("SettingButton");
@@ -31,58 +29,45 @@ Find<StageList>("StageList").stageList[0].GoStage(1);
 Run(0.1f);
 MainCamera main = Find<MainCamera>("Main Camera");
 GameStage stage = main.stageSelector.currentStage;
-Console.WriteLine($"Stage {GameInfo.GetCurrentStage() + 1} shown {stage.gameObject.activeSelf}, stage 2 shown {main.stageSelector.transform.GetChild(1).gameObject.activeSelf}, tint {stage.GetComponentsInChildren<UnityEngine.Tilemaps.Tilemap>()[0].color}, block {stage.GetComponentsInChildren<SpriteRenderer>()[0].color}, finger {stage.tutorialFinger.activeSelf}, start marker {stage.startPosition.activeSelf}, background {main.backgroundSelector.backgroundObjs.First(b => b.activeSelf).name}");
+Console.WriteLine($"Stage {stage.Stage + 1} shown, stage 2 shown {main.stageSelector.transform.GetChild(1).gameObject.activeSelf}, tiles {stage.transform.Find("Tilemap").GetComponent<UnityEngine.Tilemaps.Tilemap>().color}, finger {stage.tutorialFinger.activeSelf}, background {main.backgroundSelector.backgroundObjs.First(b => b.activeSelf).name}");
 Ball();
 
-Input.mousePosition = new Vector3(-5, 1);
 Input.mouseHeld = true;
-Run(0.1f);
-Console.WriteLine($"Mouse down: finger {stage.tutorialFinger.activeSelf}");
-for (int x = -4; x <= 3; x++)
+for (int x = -5; x <= 3; x++)
 {
 	Input.mousePosition = new Vector3(x, 1 - x * 0.3f);
 	Run(0.1f);
 }
 Input.mouseHeld = false;
-Run(0.1f);
-GameObject line = GameObject.Find("Line(Clone)");
-Console.WriteLine($"Line drawn: {line.GetComponent<LineRenderer>().positionCount} points, pen {main.penSlider.value:0.##}, ball gravity {main.ballObj.GetComponent<Rigidbody2D>().gravityScale}");
-Run(1);
-Console.WriteLine($"1 s later: line sank to y {line.transform.position.y:0.###}, its collider's first point y {line.GetComponent<EdgeCollider2D>().points[0].y:0.###}; the block swung to x {stage.GetComponentsInChildren<MovingBlock>()[0].transform.position.x:0.##}");
+Run(1.1f);
+LineRenderer line = GameObject.Find("Line(Clone)").GetComponent<LineRenderer>();
+Console.WriteLine($"Line of {line.positionCount} points drawn, finger {stage.tutorialFinger.activeSelf}; 1 s later it sank to y {line.transform.position.y:0.###}, its collider's first point y {line.GetComponent<EdgeCollider2D>().points[0].y:0.###}; the block swung to x {stage.GetComponentsInChildren<MovingBlock>()[0].transform.position.x:0.##}");
 Ball();
 
-Meet("Box");
+Meet(main, "Box");
 Console.WriteLine($"Box: ball pushed right at {main.ballObj.GetComponent<Rigidbody2D>().velocity.x} units/s");
-GameObject coin = stage.transform.Find("Coin").gameObject;
-main.ballObj.SendMessage("OnTriggerEnter2D", coin.GetComponent<Collider2D>());
-Console.WriteLine($"Coin: shown {coin.activeSelf}");
+Console.WriteLine($"Coin: shown {Meet(main, "Coin").activeSelf}");
 Transform portals = stage.transform.Find("Portals");
-portals.GetChild(0).gameObject.SendMessage("OnTriggerEnter2D", main.ballObj.GetComponent<Collider2D>());
+Touch(portals.GetChild(0).gameObject, main.ballObj, true);
 Run(0.2f);
-Console.WriteLine($"Portal: after 0.2 s the ball is at {main.ballObj.transform.position}, alpha {main.player.character.GetComponent<SpriteRenderer>().color.a:0.##}, scale {main.player.character.transform.localScale.x:0.##}");
+Portal("after 0.2 s");
 Run(0.2f);
-Console.WriteLine($"  after 0.4 s at {main.ballObj.transform.position}, alpha {main.player.character.GetComponent<SpriteRenderer>().color.a:0.##}, scale {main.player.character.transform.localScale.x:0.##}");
-portals.GetChild(1).gameObject.SendMessage("OnTriggerEnter2D", main.ballObj.GetComponent<Collider2D>());
-Run(0.1f);
-Console.WriteLine($"  arriving at the exit portal ({portals.GetChild(1).position}, spun {portals.GetChild(1).eulerAngles.z:0} degrees) leaves it at {main.ballObj.transform.position}, alpha {main.player.character.GetComponent<SpriteRenderer>().color.a:0.##}");
+Portal($"after 0.4 s, the exit portal at {portals.GetChild(1).position} spun {portals.GetChild(1).eulerAngles.z:0} degrees,");
 
-Meet("Finish");
+Meet(main, "Finish");
 Run(1.6f);
-Console.WriteLine($"Finish: success popup {main.successPopup.activeSelf}, coins gained {main.successWindow.getCoinLbl.text}, theme level {Singleton<User>.Instance.GetThemeLevel(0)}, stage coins {Singleton<User>.Instance.GetStageCoinResult(0, 0)}");
+Console.WriteLine($"Finish: success popup {main.successPopup.activeSelf}, coins gained {main.successWindow.getCoinLbl.text}, theme level {Singleton<User>.Instance.GetThemeLevel(0)}");
 
 GameObject.Find("Replay").GetComponent<Retry>().RetryStage();
-Run(0.1f);
-stage = main.stageSelector.currentStage;
-Console.WriteLine($"Replay: popup {main.successPopup.activeSelf}, lines {(GameObject.Find("Line(Clone)") == null ? "gone" : "left")}, coin shown {stage.transform.Find("Coin").gameObject.activeSelf}");
+Console.WriteLine($"Replay: popup {main.successPopup.activeSelf}, lines left {GameObject.Find("Line(Clone)") != null}, coin shown {main.stageSelector.currentStage.transform.Find("Coin").gameObject.activeSelf}");
 Ball();
 
-Meet("Enemy");
-Console.WriteLine($"Enemy: bomb {main.player.bombAnimation.activeSelf}, lose window {main.loseWindow.gameObject.activeSelf}");
+Meet(main, "Enemy");
+Console.WriteLine($"Enemy: bomb {main.player.bombAnimation.activeSelf}");
 Run(1.1f);
-Console.WriteLine($"  1 s later: lose window {main.loseWindow.gameObject.activeSelf}");
+Console.WriteLine($"1 s later: lose window {main.loseWindow.gameObject.activeSelf}");
 GameObject.Find("Retry").GetComponent<Retry>().RetryStage();
 Console.WriteLine($"Retry: lose window {main.loseWindow.gameObject.activeSelf}, bomb {main.player.bombAnimation.activeSelf}");
-
 main.ShowRewardedAd();
 Console.WriteLine($"Rewarded ad: user coins {Singleton<User>.Instance.Coin}");
 
@@ -91,24 +76,10 @@ Run(0.1f);
 Carousel();
 GameObject.Find("StageList").SetActive(true);
 StageListShown();
-
 Find<Shop>("ShopButton").GoShop();
 GameObject.Find("PurchaseAgreement").SetActive(true);
 Console.WriteLine($"Shop: price {Find<UILabel>("Price").text}");
 Find<PurchaseAgreement>("PurchaseAgreement").PurchaseAgree();
-
-void Run(float seconds)
-{
-	for (int i = 0; i < Math.Round(seconds * 10); i++)
-	{
-		Engine.Frame(0.1f);
-	}
-}
-
-T Find<T>(string name)
-{
-	return GameObject.Find(name).GetComponent<T>();
-}
 
 void Carousel()
 {
@@ -129,12 +100,6 @@ void StageListShown()
 	}
 }
 
-void Ball()
-{
-	Console.WriteLine($"  ball at {main.ballObj.transform.position}, pen {main.penSlider.value:0.##}, coin label {main.coinUI.coinLabel.text}");
-}
+void Ball() => Console.WriteLine($"  ball at {main.ballObj.transform.position}, start marker {main.stageSelector.currentStage.startPosition.activeSelf}, pen {main.penSlider.value:0.##}, coin label {main.coinUI.coinLabel.text}");
 
-void Meet(string tag)
-{
-	main.ballObj.SendMessage("OnCollisionEnter2D", new Collision2D(main.stageSelector.currentStage.transform.Find(tag).gameObject));
-}
+void Portal(string when) => Console.WriteLine($"Portal: {when} the ball is at {main.ballObj.transform.position}, alpha {main.player.character.GetComponent<SpriteRenderer>().color.a:0.##}, scale {main.player.character.transform.localScale.x:0.##}");

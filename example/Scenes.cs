@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -21,6 +22,34 @@ public static class Scenes
 			agreement.priceLbl = Add<UILabel>("Price", agreement.gameObject);
 			agreement.gameObject.SetActive(false);
 		};
+	}
+
+	// Runs frames of 0.1 s of game time.
+	public static void Run(float seconds)
+	{
+		for (int i = 0; i < Math.Round(seconds * 10); i++)
+		{
+			Engine.Frame(0.1f);
+		}
+	}
+
+	public static T Find<T>(string name)
+	{
+		return GameObject.Find(name).GetComponent<T>();
+	}
+
+	// Reports what Unity's physics would: a trigger entered by the other's collider, or a collision.
+	public static void Touch(GameObject obj, GameObject other, bool trigger)
+	{
+		obj.SendMessage(trigger ? "OnTriggerEnter2D" : "OnCollisionEnter2D", trigger ? other.GetComponent<Collider2D>() : new Collision2D(other));
+	}
+
+	// The ball meets the current stage's child of that name.
+	public static GameObject Meet(MainCamera main, string name)
+	{
+		GameObject other = main.stageSelector.currentStage.transform.Find(name).gameObject;
+		Touch(main.ballObj, other, name == "Coin");
+		return other;
 	}
 
 	static GameObject Obj(string name, GameObject parent = null, float x = 0, float y = 0, string tag = "Untagged")
@@ -119,11 +148,11 @@ public static class Scenes
 		main.stageSelector.stageList = new[] { Stage1(), Stage(1, -4, 3, 4, -3) };
 		foreach (GameObject stage in main.stageSelector.stageList)
 		{
-			Object.Instantiate(stage, Vector3.zero, Quaternion.identity).transform.parent = main.stageSelector.transform;
+			UnityEngine.Object.Instantiate(stage, Vector3.zero, Quaternion.identity).transform.parent = main.stageSelector.transform;
 		}
 
 		main.playerInstance = ball;
-		main.ballObj = Object.Instantiate(ball, Vector3.zero, Quaternion.identity);
+		main.ballObj = UnityEngine.Object.Instantiate(ball, Vector3.zero, Quaternion.identity);
 		main.player = main.ballObj.GetComponent<Player>();
 		main.successWindow = Add<SuccessWindow>("SuccessPopup");
 		main.successPopup = main.successWindow.gameObject;
