@@ -29,7 +29,7 @@ Find<StageList>("StageList").stageList[0].GoStage(1);
 Run(0.1f);
 MainCamera main = Find<MainCamera>("Main Camera");
 GameStage stage = main.stageSelector.currentStage;
-Console.WriteLine($"Stage {stage.Stage + 1} shown, stage 2 shown {main.stageSelector.transform.GetChild(1).gameObject.activeSelf}, tiles {stage.transform.Find("Tilemap").GetComponent<UnityEngine.Tilemaps.Tilemap>().color}, finger {stage.tutorialFinger.activeSelf}, background {main.backgroundSelector.backgroundObjs.First(b => b.activeSelf).name}");
+Console.WriteLine($"Stage {stage.Stage + 1} shown, stage 2 shown {main.stageSelector.transform.GetChild(2).gameObject.activeSelf}, tiles {stage.transform.Find("Tilemap").GetComponent<UnityEngine.Tilemaps.Tilemap>().color}, finger {stage.tutorialFinger.activeSelf}, background {main.backgroundSelector.backgroundObjs.First(b => b.activeSelf).name}");
 Ball();
 
 Input.mouseHeld = true;

@@ -146,6 +146,7 @@ public static class Scenes
 
 		main.stageSelector = Add<StageSelector>("Stages");
 		main.stageSelector.stageList = new[] { Stage1(), Stage(1, -4, 3, 4, -3) };
+		Obj("Frame", main.stageSelector.gameObject);
 		foreach (GameObject stage in main.stageSelector.stageList)
 		{
 			UnityEngine.Object.Instantiate(stage, Vector3.zero, Quaternion.identity).transform.parent = main.stageSelector.transform;

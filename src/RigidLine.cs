@@ -31,8 +31,8 @@ namespace LinePuzzle
 		{
 			if (isRigidMove)
 			{
-				// Renderer and collider points get the same offset, so the collider follows the
-				// drawn line.
+				// Renderer and collider points get the same offset, the drift since the last frame,
+				// so the collider follows the drawn line.
 				Vector3[] positions = new Vector3[GetComponent<LineRenderer>().positionCount];
 				Vector2[] positions2 = new Vector2[GetComponent<LineRenderer>().positionCount];
 				GetComponent<LineRenderer>().GetPositions(positions);
@@ -44,6 +44,7 @@ namespace LinePuzzle
 					positions2[i].y = positions[i].y - (strartPos.y - transform.position.y);
 				}
 				edgeCollider.points = positions2;
+				strartPos = transform.position;
 			}
 		}
 	}

@@ -26,7 +26,8 @@ namespace LinePuzzle
 
 					for (int j = 0; j < transform.childCount; ++j)
 					{
-						if (transform.GetChild(j).gameObject.GetComponent<GameStage>().IsRightLevelStage(theme, stageno))
+						GameStage gameStage = transform.GetChild(j).gameObject.GetComponent<GameStage>();
+						if (gameStage != null && gameStage.IsRightLevelStage(theme, stageno))
 						{
 							stageObj.transform.position = transform.GetChild(j).transform.position;
 

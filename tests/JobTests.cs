@@ -90,7 +90,7 @@ public class JobTests
 		PlayerPrefs.SetInt("sound", 0);
 		MainCamera main = Play();
 		GameStage stage = main.stageSelector.currentStage;
-		Assert.Equal((0, true, false, true, false), (stage.Stage, stage.gameObject.activeSelf, main.stageSelector.transform.GetChild(1).gameObject.activeSelf, stage.tutorialFinger.activeSelf, stage.startPosition.activeSelf));
+		Assert.Equal((0, true, false, true, false), (stage.Stage, stage.gameObject.activeSelf, main.stageSelector.transform.GetChild(2).gameObject.activeSelf, stage.tutorialFinger.activeSelf, stage.startPosition.activeSelf));
 		Assert.Equal((new Color(0.5f, 0.8f, 1), true, false), (stage.GetComponentsInChildren<UnityEngine.Tilemaps.Tilemap>()[0].color, GameObject.Find("korea").activeSelf, GameObject.Find("egypt").activeSelf));
 		Assert.Equal((new Vector3(-4, 3), 1f, "0", true), (main.ballObj.transform.position, main.penSlider.value, main.coinUI.coinLabel.text, main.audioSource.mute));
 	}
@@ -109,7 +109,7 @@ public class JobTests
 		GameObject line = GameObject.Find("Line(Clone)");
 		Assert.Equal((2, 0.75f, 1f), (line.GetComponent<LineRenderer>().positionCount, main.penSlider.value, main.ballObj.GetComponent<Rigidbody2D>().gravityScale));
 		Assert.InRange(line.transform.position.y, -0.1f, -0.0001f);
-		Assert.True(line.GetComponent<EdgeCollider2D>().points[1].y < 4);
+		Assert.Equal(4 + line.transform.position.y, line.GetComponent<EdgeCollider2D>().points[1].y, 4);
 	}
 
 	[Fact]
