@@ -5,7 +5,7 @@ namespace LinePuzzle
 	public class RigidLine : MonoBehaviour
 	{
 
-		Vector3 strartPos;
+		Vector3 startPos;
 		bool isRigidMove;
 
 		public EdgeCollider2D edgeCollider;
@@ -18,7 +18,7 @@ namespace LinePuzzle
 
 		public void StartRigid(EdgeCollider2D edge)
 		{
-			strartPos = transform.position;
+			startPos = transform.position;
 			// A very small gravity makes the line drift downward slowly.
 			GetComponent<Rigidbody2D>().gravityScale = 0.005f;
 			this.edgeCollider = edge;
@@ -38,13 +38,13 @@ namespace LinePuzzle
 				GetComponent<LineRenderer>().GetPositions(positions);
 				for (int i = 0; i < GetComponent<LineRenderer>().positionCount; ++i)
 				{
-					GetComponent<LineRenderer>().SetPosition(i, new Vector3(positions[i].x - (strartPos.x - transform.position.x), positions[i].y - (strartPos.y - transform.position.y), 0.0f));
+					GetComponent<LineRenderer>().SetPosition(i, new Vector3(positions[i].x - (startPos.x - transform.position.x), positions[i].y - (startPos.y - transform.position.y), 0.0f));
 
-					positions2[i].x = positions[i].x - (strartPos.x - transform.position.x);
-					positions2[i].y = positions[i].y - (strartPos.y - transform.position.y);
+					positions2[i].x = positions[i].x - (startPos.x - transform.position.x);
+					positions2[i].y = positions[i].y - (startPos.y - transform.position.y);
 				}
 				edgeCollider.points = positions2;
-				strartPos = transform.position;
+				startPos = transform.position;
 			}
 		}
 	}
