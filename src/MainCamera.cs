@@ -30,7 +30,7 @@ namespace LinePuzzle
 
 		void Start()
 		{
-			InItStage();
+			InitStage();
 
 			if (Singleton<User>.Instance.IsSound == false)
 			{
@@ -38,7 +38,7 @@ namespace LinePuzzle
 			}
 		}
 
-		void InItStage()
+		void InitStage()
 		{
 			coinGain = 0;
 
@@ -167,7 +167,7 @@ namespace LinePuzzle
 				stageSelector.RefreshStage(GameInfo.GetCurrentTheme(), GameInfo.GetCurrentStage());
 
 				gameObject.GetComponent<DrawLine>().ReLoadLines();
-				InItStage();
+				InitStage();
 			}
 		}
 
