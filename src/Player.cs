@@ -101,7 +101,7 @@ namespace LinePuzzle
 			Camera.main.GetComponent<MainCamera>().SetSuccessProc();
 		}
 
-		public void MoveToPotal(Vector3 from, Vector3 to)
+		public void MoveToPortal(Vector3 from, Vector3 to)
 		{
 			// The ball glides to the entry portal in 0.4 s while fading and shrinking in 0.3 s.
 			// Only then is it placed at the exit.

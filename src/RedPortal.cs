@@ -41,7 +41,7 @@ namespace LinePuzzle
 					{
 						child.gameObject.GetComponent<RedPortal>().SetExitPortal();
 
-						col.gameObject.GetComponent<Player>().MoveToPotal(this.gameObject.transform.position, child.gameObject.transform.position);
+						col.gameObject.GetComponent<Player>().MoveToPortal(this.gameObject.transform.position, child.gameObject.transform.position);
 						blinkAnimation.SetActive(true);
 						return;
 					}
@@ -63,7 +63,7 @@ namespace LinePuzzle
 					{
 						child.gameObject.GetComponent<RedPortal>().SetExitPortal();
 
-						col.gameObject.GetComponent<Stone>().MoveToPotal(this.gameObject.transform.position, child.gameObject.transform.position);
+						col.gameObject.GetComponent<Stone>().MoveToPortal(this.gameObject.transform.position, child.gameObject.transform.position);
 						blinkAnimation.SetActive(true);
 						return;
 					}

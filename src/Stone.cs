@@ -10,7 +10,7 @@ namespace LinePuzzle
 		/// <summary>
 		/// Same portal move as Player's, but it fades and scales the stone itself.
 		/// </summary>
-		public void MoveToPotal(Vector3 from, Vector3 to)
+		public void MoveToPortal(Vector3 from, Vector3 to)
 		{
 			LeanTween.move(this.gameObject, from, 0.4f).setOnComplete(MoveToPortalComplete);
 
