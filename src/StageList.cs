@@ -15,7 +15,7 @@ namespace LinePuzzle
 		{
 			SetStage();
 
-			usercoin.SetCoinLbl((int)Singleton<User>.Instance.Coin);
+			usercoin.SetCoinLbl(Singleton<User>.Instance.Coin);
 		}
 
 		public void SetStage()

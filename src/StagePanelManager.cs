@@ -135,7 +135,7 @@ namespace LinePuzzle
 
 				if (user.IsThemeUnlock(curStageNum))
 				{
-					Debug.Log((float)user.GetThemeLevel(curStageNum) / 20.0f);
+					Debug.Log(user.GetThemeLevel(curStageNum) / 20.0f);
 
 					int currLevel = user.GetThemeLevel(curStageNum);
 
@@ -150,11 +150,11 @@ namespace LinePuzzle
 					}
 
 					curProgressLabel.text = currLevel.ToString();
-					barFill.GetComponent<UISprite>().fillAmount = ((float)currLevel) / 20.0f;
+					barFill.GetComponent<UISprite>().fillAmount = currLevel / 20.0f;
 
 					// The icon runs from x -280 at level 0 to 200 at level 20, so level 10 puts it
 					// at -40.
-					barIcon.transform.localPosition = new Vector3(-280.0f + 480 * ((float)currLevel / 20.0f), barIcon.transform.localPosition.y, barIcon.transform.localPosition.z);
+					barIcon.transform.localPosition = new Vector3(-280.0f + 480 * (currLevel / 20.0f), barIcon.transform.localPosition.y, barIcon.transform.localPosition.z);
 				}
 
 				currPointSprite.spriteName = "on";
