@@ -47,7 +47,6 @@ namespace LinePuzzle
 
 		public void SetCurrentStage(int theme, int stage)
 		{
-			GameStage[] Stages = gameObject.GetComponentsInChildren<GameStage>();
 			// Only the matching GameStage stays active. Every other child, with or without a
 			// GameStage, is hidden. If nothing matches, currentStage keeps its earlier value.
 			for (int i = 0; i < transform.childCount; ++i)
