@@ -8,11 +8,11 @@ using Xunit;
 using static Scenes;
 
 // The engine's state is static: every test is in this one class, so they run one at a time.
-public class JobTests
+public class GameTests
 {
 	static User user = Singleton<User>.Instance;
 
-	public JobTests()
+	public GameTests()
 	{
 		Register();
 		PlayerPrefs.DeleteAll();
@@ -236,7 +236,7 @@ public class JobTests
 		Assert.NotNull(GameObject.Find("Panel"));
 	}
 
-	// The rules that the jobs rest on.
+	// The rules under those sessions.
 
 	[Fact]
 	public void SuccessNeverLowersTheLevelOrTheBestCoinCount()
